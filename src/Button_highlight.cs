@@ -14,5 +14,6 @@ public class Button_highlight : MonoBehaviour {
 	public void SetButtonPlaced(){
 		if(isButtonPressed) isButtonPressed = false;
 		else isButtonPressed = true;
+		bet_button.image.color = isButtonPressed ? color_selected : color_unSelected;
 	}
 }

@@ -62,6 +62,7 @@ public class CoinDragScript : MonoBehaviour
             glowCircle.color = Color.red;
             isCoinPlacementPossible = false;
         }
+        StandardTouchScript.isCoinPlacementPosssible = isCoinPlacementPossible;
 
 
     }
@@ -88,6 +89,7 @@ public class CoinDragScript : MonoBehaviour
             glowCircle.color = Color.red;
             isCoinPlacementPossible = false;
         }
+        StandardTouchScript.isCoinPlacementPosssible = isCoinPlacementPossible;
     }
 
     IEnumerator CoinSettingsRoutine()

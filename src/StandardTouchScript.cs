@@ -27,7 +27,7 @@ public class StandardTouchScript : MonoBehaviour
     public static string gameStatusFlag;
     public RectTransform doneGO;
     public GameObject childStrikerGO;
-    public static int playerDirection;
+    public static int playerDirection = 1;
     public GameObject whiteRef, blackRef;
     public List<Rigidbody> coinsCollection = new List<Rigidbody>();
     public List<GameObject> coinList = new List<GameObject>();
@@ -361,7 +361,6 @@ public class StandardTouchScript : MonoBehaviour
         gameStatusFlag = null;
         Vector3 a = doneGO.transform.position;
         childStrikerGO.SetActive(false);
-        playerDirection = 1;
         if (playerDirection == 1)
         {
             player1InitialPos = new Vector3(2.26f, 0.2f, -4.17f * playerDirection);
@@ -693,6 +692,7 @@ public class StandardTouchScript : MonoBehaviour
                 if (!UIGameplayModes.isMatchGameplay)
                 {
                     boardWinScreen.SetActive(true);
+                    singleBoardWinner = whoWonBoard == "player1" ? StrikeSelectionPanelScript.player1_Name_String : StrikeSelectionPanelScript.player2_Name_String;
                     switch (whoWonBoard)
                     {
                         case "player1":

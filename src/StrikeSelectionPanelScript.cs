@@ -29,6 +29,7 @@ public class StrikeSelectionPanelScript : MonoBehaviour {
 	void Start () {
 
 		StandardTouchScript.strikeButtonDirection = 1 ;
+		StandardTouchScript.playerDirection = 1;
 
 		// "default" stays until a player presses a hand button, so readers must handle "default",
 		// "left" and "right".
