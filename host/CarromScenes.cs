@@ -46,8 +46,8 @@ namespace CarromHost
         {
             SoundManager sounds = Sounds();
             TouchManager touches = Make("TouchManager", null, typeof(TouchManager)).GetComponent<TouchManager>();
+            Make("Main Camera", null, new Vector3(2.26f, 10, 0), typeof(Camera)).tag = "MainCamera";
             GameObject camera1 = Make("Player1Camera", null, new Vector3(2.26f, 10, 0), typeof(Camera), typeof(CameraLayer));
-            camera1.tag = "MainCamera";
             GameObject camera2 = Make("Player2Camera", null, new Vector3(2.26f, 10, 0), typeof(Camera), typeof(CameraLayer));
 
             // The board, centred at x 2.26, with its holes, borders and the side coins by the baselines.
