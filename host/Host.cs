@@ -45,8 +45,8 @@ namespace CarromHost
         /// <summary>Runs one command line; a mistake prints an error line and the run goes on.</summary>
         public void Run(string line)
         {
-            int hash = line.IndexOf('#');
-            List<string> words = Regex.Matches(hash < 0 ? line : line.Substring(0, hash), "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToList();
+            string text = Regex.Replace(line, "(^|\\s)#.*$", "");
+            List<string> words = Regex.Matches(text, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToList();
             if (words.Count == 0) return;
             try { Execute(words[0], words.Skip(1).ToList()); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
