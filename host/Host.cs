@@ -60,8 +60,8 @@ namespace CarromHost
             {
                 case "frame": Frames(args.Count > 0 ? int.Parse(args[0]) : 1); break;
                 case "wait": Frames((int)Math.Ceiling(Number(args[0]) * 60 / Time.timeScale - 1e-3)); break;
-                case "click": Click(Find(args[0]), args[1], args.Count > 2 ? args[2] : null); break;
-                case "type": Find(args[0]).GetComponent<InputField>().text = string.Join(" ", args.Skip(1)); break;
+                case "click": Click(Find(args[0]), args[1], args.Count > 2 ? args[2] : null); Frames(1); break;
+                case "type": Find(args[0]).GetComponent<InputField>().text = string.Join(" ", args.Skip(1)); Frames(1); break;
                 case "touch": TouchManager.BeginTouch(int.Parse(args[0]), Find(args[1]), new Vector2(Number(args[2]), Number(args[3])), null, null); break;
                 case "move": Touched(TouchManager.MoveTouch(int.Parse(args[0]), new Vector2(Number(args[1]), Number(args[2]))), args[0]); break;
                 case "release": Touched(TouchManager.EndTouch(int.Parse(args[0]), false), args[0]); break;

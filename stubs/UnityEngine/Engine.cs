@@ -17,7 +17,7 @@ namespace UnityEngine.SceneManagement
         static List<Scene> scenes = new List<Scene>();
         static List<Routine> routines = new List<Routine>();
         static List<Object> doomed = new List<Object>();
-        static bool building;
+        internal static bool building;
         static string pendingLoad;
         internal static int frameCount;
         internal static int loadedIndex;
@@ -136,6 +136,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void ActiveChanged(GameObject go, bool active)
         {
+            if (building) return;
             foreach (Transform child in go.transform.children.ToArray())
                 if (child.gameObject.activeSelf) ActiveChanged(child.gameObject, active);
             if (!active) routines.RemoveAll(r => r.owner.gameObject == go);
