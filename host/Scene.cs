@@ -28,8 +28,6 @@ namespace CarromHost
             return go;
         }
 
-        public static T Get<T>(string name) where T : class { return Host.Find(name).GetComponent<T>(); }
-
         public static Renderer Paint(GameObject go, Color color)
         {
             Renderer r = go.AddComponent<Renderer>();

@@ -10,7 +10,7 @@ namespace TouchScript.Gestures
 {
     public class Gesture : MonoBehaviour
     {
-        public enum GestureState { Possible, Began, Changed, Ended, Cancelled, Failed }
+        public enum GestureState { Possible, Began, Changed, Ended, Cancelled }
 
         public GestureState State { get; protected set; }
         protected List<TouchPoint> activeTouches = new List<TouchPoint>();

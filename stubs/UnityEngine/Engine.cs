@@ -259,7 +259,7 @@ namespace UnityEngine
         internal static void Advance() { now += deltaTime; }
     }
 
-    public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
+    public enum ScreenOrientation { LandscapeLeft }
 
     public static class Screen
     {
@@ -267,7 +267,7 @@ namespace UnityEngine
         public static ScreenOrientation orientation;
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
