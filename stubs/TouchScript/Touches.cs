@@ -93,8 +93,8 @@ namespace TouchScript
             if (EndTouch(touch.Id, true) && @return) BeginTouch(-1, touch.Target, touch.Position, touch.InputSource, touch.Tags);
         }
 
-        /// <summary>Forgets every touch, as a scene load does (for the host).</summary>
-        public static void Clear() { touches.Clear(); }
+        /// <summary>Forgets every touch, as a scene load does.</summary>
+        internal static void Clear() { touches.Clear(); }
 
         static List<CameraLayer> Layers()
         {
@@ -142,9 +142,11 @@ namespace TouchScript.Layers
         /// <summary>An active object takes touches unless it has colliders and all are disabled.</summary>
         internal static bool TakesTouches(GameObject go)
         {
-            List<Behaviour> colliders = go.GetComponents<Behaviour>().FindAll(c => c is Collider || c is Collider2D);
+            List<Behaviour> colliders = Colliders(go);
             return go.activeInHierarchy && (colliders.Count == 0 || colliders.Exists(c => c.enabled));
         }
+
+        static List<Behaviour> Colliders(GameObject go) { return go.GetComponents<Behaviour>().FindAll(c => c is Collider || c is Collider2D); }
 
         /// <summary>The object under a screen point: the smallest one this layer sees with an enabled collider there.</summary>
         internal GameObject HitTest(Vector2 point)
@@ -155,7 +157,7 @@ namespace TouchScript.Layers
             {
                 Vector2 uv = TextureCoord(go, point);
                 Vector3 size = go.transform.lossyScale;
-                bool collider = go.GetComponents<Behaviour>().Exists(c => (c is Collider || c is Collider2D) && c.enabled);
+                bool collider = Colliders(go).Exists(c => c.enabled);
                 if (!collider || !Sees(go) || uv.x < 0 || uv.x > 1 || uv.y < 0 || uv.y > 1 || size.x * size.z >= bestArea) continue;
                 best = go;
                 bestArea = size.x * size.z;

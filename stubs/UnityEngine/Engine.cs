@@ -16,7 +16,7 @@ namespace UnityEngine.SceneManagement
 
         static List<Scene> scenes = new List<Scene>();
         static List<Routine> routines = new List<Routine>();
-        static List<Object> doomed = new List<Object>();
+        static List<GameObject> doomed = new List<GameObject>();
         internal static bool building;
         static string pendingLoad;
         internal static int frameCount;
@@ -108,7 +108,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Removes destroyed objects and switches scene if one was asked for.</summary>
         public static void EndOfFrame()
         {
-            foreach (Object o in doomed.ToArray()) Remove(o);
+            foreach (GameObject go in doomed.ToArray()) Remove(go);
             doomed.Clear();
             if (pendingLoad == null) return;
             string name = pendingLoad;
@@ -144,19 +144,10 @@ namespace UnityEngine.SceneManagement
                 if (b.enabled) b.Send(active ? "OnEnable" : "OnDisable");
         }
 
-        internal static void Destroy(Object o) { if (o != null && !doomed.Contains(o)) doomed.Add(o); }
+        internal static void Destroy(GameObject go) { if (go != null && !doomed.Contains(go)) doomed.Add(go); }
 
-        static void Remove(Object o)
+        static void Remove(GameObject go)
         {
-            Component c = o as Component;
-            if (c != null)
-            {
-                if (c.gameObject.activeInHierarchy && c is MonoBehaviour && ((MonoBehaviour)c).enabled) ((MonoBehaviour)c).Send("OnDisable");
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-                return;
-            }
-            GameObject go = (GameObject)o;
             if (go.destroyed) return;
             if (go.activeInHierarchy) ActiveChanged(go, false);
             go.transform.SetParent(null, false);
