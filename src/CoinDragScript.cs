@@ -6,7 +6,7 @@ public class CoinDragScript : MonoBehaviour
     SpriteRenderer glowCircle;
     Transform cachedTransform;
 
-    bool isCoinPlacementPossible;
+    public bool isCoinPlacementPossible;
 
     // Use this for initialization
     void Start()
@@ -62,7 +62,6 @@ public class CoinDragScript : MonoBehaviour
             glowCircle.color = Color.red;
             isCoinPlacementPossible = false;
         }
-        StandardTouchScript.isCoinPlacementPosssible = isCoinPlacementPossible;
 
 
     }
@@ -89,7 +88,6 @@ public class CoinDragScript : MonoBehaviour
             glowCircle.color = Color.red;
             isCoinPlacementPossible = false;
         }
-        StandardTouchScript.isCoinPlacementPosssible = isCoinPlacementPossible;
     }
 
     IEnumerator CoinSettingsRoutine()

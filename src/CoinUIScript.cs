@@ -16,7 +16,7 @@ public class CoinUIScript : MonoBehaviour {
     public void coin_DoneButton()
     {
         SoundManager.buttonAudioSource.Play();
-        if (StandardTouchScript.isCoinPlacementPosssible && !StandardTouchScript.isCoinTouching_OtherCoins_BoardCircle)
+        if (transform.parent.GetComponent<CoinDragScript>().isCoinPlacementPossible && !StandardTouchScript.isCoinTouching_OtherCoins_BoardCircle)
         {
             StandardTouchScript.numberOfCoinsToBePlaced--;
             StartCoroutine("CoinSettingsRoutine");

@@ -776,7 +776,7 @@ public class StandardTouchScript : MonoBehaviour
 
                                                                                         if (whiteDueCount > 0)
                                                                                         {
-                                                                                            for (int i = 0; i < whiteCoinsStack.Count; i++)
+                                                                                            for (int i = 0; whiteDueCount > 0 && whiteCoinsStack.Count > 0; i++)
                                                                                             {
                                                                                                 SoundManager.foulAudioSource.Play();
                                                                                                 whiteCoinsStack[whiteCoinsStack.Count - 1].GetComponent<Rigidbody>().isKinematic = true;
@@ -799,7 +799,7 @@ public class StandardTouchScript : MonoBehaviour
                                                                                         }
                                                                                         if (blackDueCount > 0)
                                                                                         {
-                                                                                            for (int i = 0; i < blackCoinsStack.Count; i++)
+                                                                                            for (int i = 0; blackDueCount > 0 && blackCoinsStack.Count > 0; i++)
                                                                                             {
                                                                                                 SoundManager.foulAudioSource.Play();
                                                                                                 blackCoinsStack[blackCoinsStack.Count - 1].GetComponent<Rigidbody>().isKinematic = true;

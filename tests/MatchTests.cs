@@ -236,7 +236,20 @@ namespace CarromTests
         }
 
         [Fact]
-        public void FoulWithNoCoinToGiveBackLeavesADueCount()
+        public void ARedCoinsDoneIsRefusedWhileAnotherReturnedCoinIsBlue()
+        {
+            Play play = Started();
+            Strike(play, 108);
+            play.Run("trigger White1 Hole1 enter", "trigger White2 Hole2 enter", "trigger Striker Hole4 enter", "wait 4");
+            play.Run("touch 5 White1 753 355", "move 5 753 500", "release 5", "frame");
+            Assert.Equal(Color.red, Play.Get<SpriteRenderer>("White1Glow").color);
+            Assert.Equal(Color.blue, Play.Get<SpriteRenderer>("White2Glow").color);
+            Assert.Contains("Unable to place coin", play.Run("click White1Done coin_DoneButton"));
+            Assert.True(Active("White1Done"));
+        }
+
+        [Fact]
+        public void FoulWithNoCoinToGiveBackLeavesADueThatIsPaidBackCoinForCoin()
         {
             Play play = Started();
             Strike(play, 108);
@@ -244,6 +257,11 @@ namespace CarromTests
             Assert.Equal(1, StandardTouchScript.whiteDueCount);
             Assert.Equal("1", Play.Get<Text>("Player1DueCount").text);
             Assert.False(StandardTouchScript.isCoinBeingPlaced);
+
+            play.Run("trigger White1 Hole1 enter", "trigger White2 Hole2 enter", "trigger White3 Hole3 enter", "frame", "frame");
+            Assert.Equal("0", Play.Get<Text>("Player1DueCount").text);
+            Assert.True(Active("White3Done"));
+            Assert.False(Active("White2Done"));
         }
 
         [Fact]
