@@ -18,6 +18,7 @@ namespace CarromHost
     public class Host
     {
         static bool registered;
+        readonly Dictionary<string, TouchPoint> fingers = new Dictionary<string, TouchPoint>();
 
         public Host()
         {
@@ -62,10 +63,10 @@ namespace CarromHost
                 case "wait": Frames((int)Math.Ceiling(Number(args[0]) * 60 / Time.timeScale - 1e-3)); break;
                 case "click": Click(Find(args[0]), args[1], args.Count > 2 ? args[2] : null); Frames(1); break;
                 case "type": Find(args[0]).GetComponent<InputField>().text = string.Join(" ", args.Skip(1)); Frames(1); break;
-                case "touch": TouchManager.BeginTouch(int.Parse(args[0]), Find(args[1]), new Vector2(Number(args[2]), Number(args[3])), null, null); break;
-                case "move": Touched(TouchManager.MoveTouch(int.Parse(args[0]), new Vector2(Number(args[1]), Number(args[2]))), args[0]); break;
-                case "release": Touched(TouchManager.EndTouch(int.Parse(args[0]), false), args[0]); break;
-                case "cancel": Touched(TouchManager.EndTouch(int.Parse(args[0]), true), args[0]); break;
+                case "touch": fingers[args[0]] = TouchManager.BeginTouch(args[0], Find(args[1]), new Vector2(Number(args[2]), Number(args[3])), null, null); break;
+                case "move": Touched(TouchManager.MoveTouch(Finger(args[0]), new Vector2(Number(args[1]), Number(args[2]))), args[0]); break;
+                case "release": Touched(TouchManager.EndTouch(Finger(args[0]), false), args[0]); break;
+                case "cancel": Touched(TouchManager.EndTouch(Finger(args[0]), true), args[0]); break;
                 case "trigger": Contact(Find(args[0]), Find(args[1]), "OnTrigger", args[2]); break;
                 case "collide": Contact(Find(args[0]), Find(args[1]), "OnCollision", args[2]); break;
                 case "key": Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), args[0])); break;
@@ -79,6 +80,15 @@ namespace CarromHost
         void Frames(int count)
         {
             for (int i = 0; i < count && !Quit; i++) SceneManager.Frame();
+        }
+
+        /// <summary>The id of the touch a typed finger number means now: the one it began, or the one that replaced it.</summary>
+        int Finger(string finger)
+        {
+            TouchPoint touch;
+            if (!fingers.TryGetValue(finger, out touch)) return -1;
+            while (touch.Replacement != null) touch = touch.Replacement;
+            return touch.Id;
         }
 
         static void Touched(bool known, string id)

@@ -73,10 +73,14 @@ namespace CarromTests
             play.Run("release 1");
             Assert.Equal(0, Play.Object("TouchVisualizer").transform.childCount);
 
-            printed = play.Run("touch 2 Cube 640 400");
-            id = Regex.Match(printed, "touch (\\d+) \\(256, 256\\)").Groups[1].Value;
-            play.Run("cancel 2");
-            Assert.Contains("error: no touch " + id, play.Run("release " + id));
+            printed = play.Run("touch 1 Cube 615 425");
+            Assert.Matches("touch \\d+ \\(192, 320\\) layer Camera object Texture Surface", printed);
+            Assert.DoesNotContain("error", printed);
+            play.Run("release 1");
+            Assert.Equal(0, Play.Object("TouchVisualizer").transform.childCount);
+
+            play.Run("touch 2 Cube 640 400", "cancel 2");
+            Assert.Equal(0, Play.Object("TouchVisualizer").transform.childCount);
         }
 
         [Fact]

@@ -23,6 +23,10 @@ namespace TouchScript
         public InputSource InputSource { get; internal set; }
         public Tags Tags { get; internal set; }
         public TouchHit Hit { get; internal set; }
+        /// <summary>The touch that began again in this one's place after a cancel with return.</summary>
+        public TouchPoint Replacement { get; internal set; }
+        /// <summary>The trace's name: the host's typed finger number, else the id.</summary>
+        internal string Name;
         internal GameObject Target;
         internal float BeganAt;
         internal Vector2 BeganPosition;
@@ -37,11 +41,11 @@ namespace TouchScript
         static Dictionary<int, TouchPoint> touches = new Dictionary<int, TouchPoint>();
         static int nextId = 100;
 
-        /// <summary>Begins a touch on a named object (host) or, with target null, at a point hit-tested by the layer.</summary>
-        public static TouchPoint BeginTouch(int id, GameObject target, Vector2 position, InputSource source, Tags tags)
+        /// <summary>Begins a touch with a fresh id on a named object (host) or, with target null, at a point hit-tested by the layer.</summary>
+        public static TouchPoint BeginTouch(string name, GameObject target, Vector2 position, InputSource source, Tags tags)
         {
-            if (id < 0) while (touches.ContainsKey(id = nextId++)) { }
-            TouchPoint touch = new TouchPoint { Id = id, Position = position, PreviousPosition = position, BeganPosition = position, InputSource = source, Tags = tags ?? new Tags(), BeganAt = Time.time };
+            int id = nextId++;
+            TouchPoint touch = new TouchPoint { Id = id, Name = name ?? id.ToString(), Position = position, PreviousPosition = position, BeganPosition = position, InputSource = source, Tags = tags ?? new Tags(), BeganAt = Time.time };
             touches[id] = touch;
             string taken = "none";
             foreach (CameraLayer layer in Layers())
@@ -54,7 +58,7 @@ namespace TouchScript
                 taken = "layer " + layer.name + " object " + hit.name;
                 break;
             }
-            Debug.Log("touch " + id + " " + position + " " + taken);
+            Debug.Log("touch " + touch.Name + " " + position + " " + taken);
             for (Transform t = touch.Target == null ? null : touch.Target.transform; t != null; t = t.parent)
                 if (CameraLayer.TakesTouches(t.gameObject))
                     foreach (Gesture g in t.gameObject.GetComponents<Gesture>())
@@ -87,10 +91,11 @@ namespace TouchScript
             return true;
         }
 
-        /// <summary>Cancels a touch; with return, the same finger begins again where it is.</summary>
+        /// <summary>Cancels a touch; with return, the same finger begins again where it is, as a new touch.</summary>
         internal static void CancelTouch(TouchPoint touch, bool @return)
         {
-            if (EndTouch(touch.Id, true) && @return) BeginTouch(-1, touch.Target, touch.Position, touch.InputSource, touch.Tags);
+            if (EndTouch(touch.Id, true) && @return)
+                touch.Replacement = BeginTouch(touch.InputSource == null ? touch.Name : null, touch.Target, touch.Position, touch.InputSource, touch.Tags);
         }
 
         /// <summary>Forgets every touch, as a scene load does.</summary>
@@ -183,7 +188,7 @@ namespace TouchScript.InputSources
 
         public virtual void CancelTouch(TouchPoint touch, bool @return) { TouchManager.CancelTouch(touch, @return); }
 
-        protected TouchPoint beginTouch(Vector2 position, Tags tags, bool canRemap) { return TouchManager.BeginTouch(-1, null, position, this, tags); }
+        protected TouchPoint beginTouch(Vector2 position, Tags tags, bool canRemap) { return TouchManager.BeginTouch(null, null, position, this, tags); }
         protected void moveTouch(int id, Vector2 position) { TouchManager.MoveTouch(id, position); }
         protected void endTouch(int id) { TouchManager.EndTouch(id, false); }
         protected void cancelTouch(int id) { TouchManager.EndTouch(id, true); }

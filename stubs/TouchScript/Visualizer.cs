@@ -24,7 +24,7 @@ namespace TouchScript.Behaviors.Visualizer
         internal void Began(TouchPoint touch)
         {
             TouchProxy proxy = Instantiate(CursorPrefab);
-            proxy.name = CursorPrefab.name + " " + touch.Id;
+            proxy.name = CursorPrefab.name + " " + touch.Name;
             proxy.transform.SetParent(transform);
             proxy.gameObject.SetActive(true);
             proxies[touch.Id] = proxy;
