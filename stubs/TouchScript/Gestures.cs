@@ -194,7 +194,7 @@ namespace TouchScript.Gestures
         {
             Vector2 uv = CameraLayer.TextureCoord(gameObject, position);
             hit = new TouchHit { RaycastHit = new RaycastHit { textureCoord = uv } };
-            return uv.x >= 0 && uv.x <= 1 && uv.y >= 0 && uv.y <= 1;
+            return CameraLayer.OnSquare(uv);
         }
     }
 }

@@ -163,12 +163,15 @@ namespace TouchScript.Layers
                 Vector2 uv = TextureCoord(go, point);
                 Vector3 size = go.transform.lossyScale;
                 bool collider = Colliders(go).Exists(c => c.enabled);
-                if (!collider || !Sees(go) || uv.x < 0 || uv.x > 1 || uv.y < 0 || uv.y > 1 || size.x * size.z >= bestArea) continue;
+                if (!collider || !Sees(go) || !OnSquare(uv) || size.x * size.z >= bestArea) continue;
                 best = go;
                 bestArea = size.x * size.z;
             }
             return best;
         }
+
+        /// <summary>Whether a texture coordinate lies on the object's square.</summary>
+        internal static bool OnSquare(Vector2 uv) { return uv.x >= 0 && uv.x <= 1 && uv.y >= 0 && uv.y <= 1; }
 
         /// <summary>A plain texture coordinate: where the point lies on the object's square seen from above, 0 to 1 across.</summary>
         internal static Vector2 TextureCoord(GameObject go, Vector2 point)

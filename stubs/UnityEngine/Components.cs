@@ -50,7 +50,6 @@ namespace UnityEngine
     public class Collider : Behaviour
     {
         public bool isTrigger;
-        public override string Describe() { return enabled ? null : "disabled"; }
     }
 
     public class BoxCollider : Collider { }

@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine.SceneManagement
@@ -46,8 +47,7 @@ namespace UnityEngine.SceneManagement
             building = true;
             try { scenes[index].build(); }
             finally { building = false; }
-            foreach (MonoBehaviour b in Behaviours())
-                if (b.enabled && b.gameObject.activeInHierarchy) b.Send("OnEnable");
+            EnableAll(Behaviours());
             StartAll();
         }
 
@@ -67,6 +67,13 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in Objects.ToArray())
                 found.AddRange(go.GetComponents<MonoBehaviour>());
             return found;
+        }
+
+        /// <summary>OnEnable for each enabled behaviour on an active object.</summary>
+        static void EnableAll(IEnumerable<MonoBehaviour> behaviours)
+        {
+            foreach (MonoBehaviour b in behaviours)
+                if (b.enabled && b.gameObject.activeInHierarchy) b.Send("OnEnable");
         }
 
         static void StartAll()
@@ -179,9 +186,7 @@ namespace UnityEngine.SceneManagement
             copy.transform.SetParent(null, false);
             copy.transform.localPosition = source.transform.position;
             copy.transform.localRotation = source.transform.rotation;
-            if (!building)
-                foreach (Object o in map.Values)
-                    if (o is MonoBehaviour && ((MonoBehaviour)o).enabled && ((MonoBehaviour)o).gameObject.activeInHierarchy) ((MonoBehaviour)o).Send("OnEnable");
+            if (!building) EnableAll(map.Values.OfType<MonoBehaviour>());
             return copy;
         }
 
