@@ -7,6 +7,7 @@ public class DragStrikerScript : MonoBehaviour
     public static float force;
     Vector3 sourcePos;
     Vector3 destinationPos;
+    bool isPressed;
     public GameObject strikerGO;
     public GameObject readyToStrikePlayer_1;
     public GameObject readyToStrikePlayer_2;
@@ -59,6 +60,7 @@ public class DragStrikerScript : MonoBehaviour
         {
             TouchScript.Gestures.PressGesture gesture = sender as TouchScript.Gestures.PressGesture;
             sourcePos = gesture.transform.position;
+            isPressed = true;
         }
     }
 
@@ -75,7 +77,9 @@ public class DragStrikerScript : MonoBehaviour
         {
             force = 5f;
         }
-        StrikerMomentum();
+        if (isPressed)
+            StrikerMomentum();
+        isPressed = false;
         transform.localPosition = new Vector3(0, 0, 0.1f);
 
     }

@@ -102,6 +102,10 @@ namespace CarromTests
             Strike(play, 108);
             Assert.Equal(new Vector3(0, 0, 10.8f), Play.Get<Rigidbody>("Striker").velocity);
             Assert.Equal(0.509f, Play.Get<Image>("ProgressBarPlayer1").fillAmount, 3);
+            play.Run("click GameUI readyToStrike");
+            Vector3 moving = Play.Get<Rigidbody>("Striker").velocity;
+            play.Run("touch 8 ChildStriker 753 207", "move 8 753 150", "release 8");
+            Assert.Equal(moving, Play.Get<Rigidbody>("Striker").velocity);
             play.Run("wait 4");
             Assert.Equal(Vector3.zero, Play.Get<Rigidbody>("Striker").velocity);
             Assert.Equal(1, StandardTouchScript.playerTurn);
