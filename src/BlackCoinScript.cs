@@ -145,14 +145,13 @@ public class BlackCoinScript : MonoBehaviour {
 	void OnCollisionEnter(Collision col){
 		//Audio for coins colliding with coins----------------------------------------------------
 		if (col.gameObject.tag == "coins") {
-			// Volume is speed modulo 10 over 10, so it stays in [0,1). Speed 4 gives 0.4, and
-			// speed 12 wraps to 0.2.
-			SoundManager.coin_coin_AudioSource.volume = (rb.velocity.magnitude % 10)/10;
+			// Volume is speed over 10, capped at 1. Speed 4 gives 0.4, and speed 12 gives 1.
+			SoundManager.coin_coin_AudioSource.volume = Mathf.Clamp(rb.velocity.magnitude, 0, 10)/10;
 			SoundManager.coin_coin_AudioSource.Play();
 		}
 		//----------------------------------------------------------------------------------------
 		if (col.gameObject.tag == "border") {
-			SoundManager.coin_border_AudioSource.volume = (rb.velocity.magnitude % 10)/10;
+			SoundManager.coin_border_AudioSource.volume = Mathf.Clamp(rb.velocity.magnitude, 0, 10)/10;
 			SoundManager.coin_border_AudioSource.Play();
 		}
 		//If board is aligned, board and coins collider will be triggered-------------------------

@@ -38,13 +38,13 @@ public class GameUIScript : MonoBehaviour
         {
             strikerPlacementMessagePlayer1GO.transform.rotation = new Quaternion(0, 0, 0, 1);
             playerCannotStrikeScreen_player1.transform.rotation = new Quaternion(0, 0, 0, 1);
-            strikerPlacementMessagePlayer2GO.transform.rotation = new Quaternion(0, 0, 180, 1);
-            playerCannotStrikeScreen_player2.transform.rotation = new Quaternion(0, 0, 180, 1);
+            strikerPlacementMessagePlayer2GO.transform.rotation = new Quaternion(0, 0, 1, 0);
+            playerCannotStrikeScreen_player2.transform.rotation = new Quaternion(0, 0, 1, 0);
         }
         else
         {
-            strikerPlacementMessagePlayer1GO.transform.rotation = new Quaternion(0, 0, 180, 1);
-            playerCannotStrikeScreen_player1.transform.rotation = new Quaternion(0, 0, 180, 1);
+            strikerPlacementMessagePlayer1GO.transform.rotation = new Quaternion(0, 0, 1, 0);
+            playerCannotStrikeScreen_player1.transform.rotation = new Quaternion(0, 0, 1, 0);
             strikerPlacementMessagePlayer2GO.transform.rotation = new Quaternion(0, 0, 0, 1);
             playerCannotStrikeScreen_player2.transform.rotation = new Quaternion(0, 0, 0, 1);
         }

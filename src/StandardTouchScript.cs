@@ -179,7 +179,7 @@ public class StandardTouchScript : MonoBehaviour
                         blackCoinsStack[blackCoinsStack.Count - 1].transform.GetChild(1).gameObject.SetActive(true);
                         blackCoinsStack[blackCoinsStack.Count - 1].GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
                         blackCoinsStack[blackCoinsStack.Count - 1].GetComponent<Rigidbody>().isKinematic = true;
-                        blackCoinsStack[blackCoinsStack.Count - 1].transform.localPosition = queenPosRef;
+                        blackCoinsStack[blackCoinsStack.Count - 1].transform.localPosition = blackPosRef;
                         blackCoinsStack[blackCoinsStack.Count - 1].transform.localRotation = blackRefCoinRotation;
 
                         blackCoinsStack.RemoveAt(blackCoinsStack.Count - 1);
@@ -293,12 +293,12 @@ public class StandardTouchScript : MonoBehaviour
 
         if (col.gameObject.tag == "border")
         {
-            SoundManager.striker_border_AudioSource.volume = (int)rb.velocity.magnitude % 10 / 10f;
+            SoundManager.striker_border_AudioSource.volume = Mathf.Clamp(rb.velocity.magnitude, 0, 10) / 10f;
             SoundManager.striker_border_AudioSource.Play();
         }
         if (col.gameObject.tag == "coins")
         {
-            SoundManager.striker_coin_AudioSource.volume = rb.velocity.magnitude % 10 / 10f;
+            SoundManager.striker_coin_AudioSource.volume = Mathf.Clamp(rb.velocity.magnitude, 0, 10) / 10f;
             SoundManager.striker_coin_AudioSource.Play();
         }
         if (col.gameObject.tag == "coins" && isStrikerAlignment)
@@ -429,10 +429,10 @@ public class StandardTouchScript : MonoBehaviour
             player2Camera.SetActive(true);
             player1.transform.position = player2InitialPos;
 
-            coinSetsScreen.transform.rotation = new Quaternion(0, 0, 180, 1);
+            coinSetsScreen.transform.rotation = new Quaternion(0, 0, 1, 0);
 
             doneGO.transform.position = a + new Vector3(0, 255, 0);
-            doneGO.transform.rotation = new Quaternion(0, 0, 180, 1);
+            doneGO.transform.rotation = new Quaternion(0, 0, 1, 0);
 
             if (StrikeSelectionPanelScript.player1_StrikeDirection == "left")
             {

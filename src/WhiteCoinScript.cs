@@ -125,14 +125,13 @@ public class WhiteCoinScript : MonoBehaviour {
 	void OnCollisionEnter(Collision col) {
 
 		if (col.gameObject.tag == "coins") {
-			// Volume is speed modulo 10, divided by 10, giving 0..1. A speed of 4.5 gives 0.45,
-			// and 12 gives 0.2.
-			SoundManager.coin_coin_AudioSource.volume = (rb.velocity.magnitude %10)/10 ;
+			// Volume is speed over 10, capped at 1. A speed of 4.5 gives 0.45, and 12 gives 1.
+			SoundManager.coin_coin_AudioSource.volume = Mathf.Clamp(rb.velocity.magnitude, 0, 10)/10 ;
 			SoundManager.coin_coin_AudioSource.Play ();	
 		}
 		if (col.gameObject.tag == "border") {
 
-			SoundManager.coin_border_AudioSource.volume = (rb.velocity.magnitude %10)/10 ;	
+			SoundManager.coin_border_AudioSource.volume = Mathf.Clamp(rb.velocity.magnitude, 0, 10)/10 ;	
 			SoundManager.coin_border_AudioSource.Play ();	
 		}
 

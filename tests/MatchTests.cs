@@ -343,8 +343,8 @@ namespace CarromTests
         {
             Play play = Started();
             Strike(play, 108);
-            Assert.Contains("play striker_border volume 0\n", play.Run("collide Striker Border enter"));
-            Assert.Contains("play striker_coin volume 0.08", play.Run("collide Striker White1 enter"));
+            Assert.Contains("play striker_border volume 1\n", play.Run("collide Striker Border enter"));
+            Assert.Contains("play striker_coin volume 1\n", play.Run("collide Striker White1 enter"));
             Play.Get<Rigidbody>("Black1").velocity = new Vector3(0, 0, 4.5f);
             Assert.Contains("play coin_coin volume 0.45", play.Run("collide Black1 White2 enter"));
         }
