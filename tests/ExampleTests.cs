@@ -110,7 +110,7 @@ namespace CarromTests
             play.Run("touch 1 Circle(Clone)#1 0 0", "move 1 10 10", "trigger Circle(Clone)#1 Circle(Clone)#2 enter");
             Assert.Equal(9, container.childCount);
             GameObject merged = Play.Object("Circle(Clone)(Clone)");
-            Assert.Equal(Mathf.Sqrt(2), merged.transform.localScale.x, 4);
+            Assert.Equal(new Vector3(Mathf.Sqrt(2), Mathf.Sqrt(2), 1), merged.transform.localScale);
             Assert.Equal(Color.Lerp(first, second, 0.5f), merged.GetComponent<Renderer>().sharedMaterial.color);
         }
 

@@ -62,7 +62,7 @@ namespace TouchScript.Examples.Colors
             go.transform.SetParent(transform.parent);
             go.transform.localPosition = transform.localPosition;
             go.transform.localRotation = transform.localRotation;
-            go.transform.localScale = new Vector3(newScale, 1, newScale);
+            go.transform.localScale = new Vector3(newScale, newScale, 1);
             // Setting sharedMaterial.color changes every circle that shares this material, not
             // only the new one.
             go.GetComponent<Renderer>().sharedMaterial.color = newDesignColor;

@@ -142,6 +142,7 @@ namespace TouchScript.Examples.Cube
             int newID;
             if (map.TryGetValue(touch.Id, out newID))
                 endTouch(newID);
+            map.Remove(touch.Id);
         }
 
         private void touchCancelledhandler(object sender, MetaGestureEventArgs metaGestureEventArgs)
@@ -152,6 +153,7 @@ namespace TouchScript.Examples.Cube
             int newID;
             if (map.TryGetValue(touch.Id, out newID))
                 cancelTouch(newID);
+            map.Remove(touch.Id);
         }
 
         #endregion
