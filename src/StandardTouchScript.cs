@@ -51,7 +51,7 @@ public class StandardTouchScript : MonoBehaviour
     Color strikerColor;
 
     public static bool isCoinBeingPlaced;
-    public static bool isCoinPlacementPosssible;
+    public static bool isCoinPlacementPossible;
     public static bool isCoinTouching_OtherCoins_BoardCircle;
     public static string coinPlacementName;
     public static int numberOfCoinsToBePlaced = 0;
@@ -359,7 +359,7 @@ public class StandardTouchScript : MonoBehaviour
         whiteCoinsStack.Clear();
         isQueenBeingPlaced = false;
         gameStatusFlag = null;
-        Vector3 a = doneGO.transform.position;
+        Vector3 donePosition = doneGO.transform.position;
         childStrikerGO.SetActive(false);
         if (playerDirection == 1)
         {
@@ -379,7 +379,7 @@ public class StandardTouchScript : MonoBehaviour
             player2Camera.SetActive(false);
             player1.transform.position = player1InitialPos;
 
-            doneGO.transform.position = a;
+            doneGO.transform.position = donePosition;
             doneGO.transform.rotation = new Quaternion(0, 0, 0, 1);
 
             coinSetsScreen.transform.rotation = new Quaternion(0, 0, 0, 1);
@@ -431,7 +431,7 @@ public class StandardTouchScript : MonoBehaviour
 
             coinSetsScreen.transform.rotation = new Quaternion(0, 0, 1, 0);
 
-            doneGO.transform.position = a + new Vector3(0, 255, 0);
+            doneGO.transform.position = donePosition + new Vector3(0, 255, 0);
             doneGO.transform.rotation = new Quaternion(0, 0, 1, 0);
 
             if (StrikeSelectionPanelScript.player1_StrikeDirection == "left")
@@ -499,7 +499,7 @@ public class StandardTouchScript : MonoBehaviour
         strikerColor = player1.GetComponent<Renderer>().material.color;
 
         isCoinBeingPlaced = false;
-        isCoinPlacementPosssible = false;
+        isCoinPlacementPossible = false;
         coinPlacementName = "none";
         numberOfCoinsToBePlaced = 0;
         whiteDueCount = 0;
