@@ -91,9 +91,9 @@ namespace CarromHost
             return touch.Id;
         }
 
-        static void Touched(bool known, string id)
+        static void Touched(bool known, string finger)
         {
-            if (!known) throw new ArgumentException("no touch " + id);
+            if (!known) throw new ArgumentException("no touch " + finger);
         }
 
         /// <summary>An object by name; NAME#N is the Nth of that name, in the order show lists them.</summary>

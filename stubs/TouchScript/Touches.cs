@@ -158,7 +158,7 @@ namespace TouchScript.Layers
         {
             GameObject best = null;
             float bestArea = float.MaxValue;
-            foreach (GameObject go in UnityEngine.SceneManagement.SceneManager.Objects)
+            foreach (GameObject go in SceneManager.Objects)
             {
                 Vector2 uv = TextureCoord(go, point);
                 Vector3 size = go.transform.lossyScale;
